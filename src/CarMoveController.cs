@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Facebook.Unity;
 using GameAnalyticsSDK;
 using System.Collections;
 using System.Linq;

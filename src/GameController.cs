@@ -440,6 +440,7 @@ public class GameController : MonoBehaviour
     private void Start()
     {
         SaveController.Instance.Load();
+        if (showEveryDayReward) SetEveryDayReward();
         // The drive offer needs two cars. A guard stops a second wait coroutine from being
         // started.
         if (StateController.Instance.HaveTwoCars && driveCoroutine == null)

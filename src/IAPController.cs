@@ -290,7 +290,8 @@ public class IAPController : MonoBehaviour {
                 PluginsController.Instance.CartType = CartType.Shop;
             },
             action,
-            confirmBtnText: string.Format(LanguageController.Instance.SHOP_PANEL_BUY, cost)
+            0, 0,
+            okText: string.Format(LanguageController.Instance.SHOP_PANEL_BUY, cost)
         );
 
         ShowingBuyOffer = false;

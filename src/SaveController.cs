@@ -944,6 +944,7 @@ public class SaveController : MonoBehaviour
         // sum levels from incomplete parts.
         Part.RecalculateTotalSpeedBonus();
         StateController.Instance.CreateAllBuildigns();
+        MoneyController.Instance.RecalculateEverything();
         SteamClickHandle.Instance.foundSteam = newGame ? false : sc.FoundSteam;
         // A loaded game keeps the saved Stats object. The start counter below increments that same
         // object.

@@ -1,0 +1,6 @@
+/// <summary>
+/// The paint garage, where the car's paint job is changed.
+/// </summary>
+public class PaintGarageBonusBuilding : Building
+{
+}

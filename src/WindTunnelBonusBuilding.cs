@@ -1,0 +1,6 @@
+/// <summary>
+/// The wind tunnel building.
+/// </summary>
+public class WindTunnelBonusBuilding : Building
+{
+}
