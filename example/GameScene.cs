@@ -211,6 +211,7 @@ public class GameScene
         modal.noButton = MakeButton("no", modal.noButtonBackground.transform, null);
         modal.OKButton = MakeButton("ok", modalObject, null);
         modal.OKButtonText = MakeText("Modal OK Label", modal.OKButton.transform);
+        modal.OKButtonText.text = "OK";
         modal.realMoneyButton = MakeButton("realMoney", modalObject, null);
         modal.RealMoneyText = MakeText("Modal Real Money Price", modal.realMoneyButton.transform);
 

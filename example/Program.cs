@@ -20,7 +20,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         game = new GameScene(args.Length > 0 ? args[0] : "PlayerPrefs.json");
         game.Start();
         PrintChanges();

@@ -32,6 +32,18 @@ public abstract class GameTest : IDisposable
         game.Scene.Run(seconds);
     }
 
+    /// <summary>
+    /// Runs frames until the condition holds, failing after maxSeconds of game time.
+    /// </summary>
+    protected void RunUntil(Func<bool> condition, float maxSeconds = 120)
+    {
+        for (float t = 0; !condition(); t += game.Scene.frameTime)
+        {
+            Assert.True(t < maxSeconds, "timed out");
+            game.Scene.Step();
+        }
+    }
+
     protected void TapCar()
     {
         Program.Tap(game.Scene, new Vector2(Screen.width / 2, Screen.height / 2));
@@ -40,6 +52,44 @@ public abstract class GameTest : IDisposable
     protected void Click(string button)
     {
         Program.Click(game, button);
+    }
+
+    protected bool Shown(string panel)
+    {
+        return game.Panels[panel].activeInHierarchy;
+    }
+
+    /// <summary>
+    /// Clicks drive and runs until the car is back and the drive panel is closed.
+    /// </summary>
+    protected void DriveToTheEnd()
+    {
+        Click("drive");
+        RunUntil(() => GameController.Instance.gameState == GameState.Race);
+        RunUntil(() => GameController.Instance.gameState == GameState.None && !Shown("DrivePanel"));
+    }
+
+    /// <summary>
+    /// Rewrites the save stored under key ("sc" manual, "scAuto" autosave) through the game's own
+    /// save format.
+    /// </summary>
+    protected void ChangeSave(string key, Action<SaveClass> change)
+    {
+        string prefsKey = Extensions.EncryptDecrypt(key);
+        SaveClass save = JsonUtility.FromJson<SaveClass>(Extensions.EncryptDecrypt(PlayerPrefs.GetString(prefsKey)));
+        change(save);
+        PlayerPrefs.SetString(prefsKey, Extensions.EncryptDecrypt(JsonUtility.ToJson(save)));
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// Saves by pausing, as the phone does when the game goes to the background, and dates that
+    /// save.
+    /// </summary>
+    protected void SaveDated(DateTime date)
+    {
+        game.Scene.Pause(true);
+        ChangeSave("sc", save => save.DateString = date.ToString());
     }
 
     public void Dispose()
