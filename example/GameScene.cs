@@ -228,32 +228,24 @@ public class GameScene
         iap.RecalculateWait = 10;
         iap.SlideOfferWaitMin = 120;
         iap.SlideOfferWaitMax = 300;
-        iap.PaintOffer = Panel("PaintOffer", shop, true);
+        iap.PaintOffer = Offer("PaintOffer", shop, "buyPaint", iap.BuyPaintGarage);
         iap.PaintBuyText = MakeText("Paint Price", iap.PaintOffer.transform);
-        MakeButton("buyPaint", iap.PaintOffer.transform, iap.BuyPaintGarage);
-        iap.DynoOffer = Panel("DynoOffer", shop, true);
+        iap.DynoOffer = Offer("DynoOffer", shop, "buyDyno", iap.BuyDyno);
         iap.DynoBuyText = MakeText("Dyno Price", iap.DynoOffer.transform);
-        MakeButton("buyDyno", iap.DynoOffer.transform, iap.BuyDyno);
-        iap.DynoAndPaintOffer = Panel("DynoAndPaintOffer", shop, true);
+        iap.DynoAndPaintOffer = Offer("DynoAndPaintOffer", shop, "buyDynoAndPaint", iap.BuyDynoAndPaint);
         iap.DynoAndPaintBuyText = MakeText("Dyno And Paint Price", iap.DynoAndPaintOffer.transform);
-        MakeButton("buyDynoAndPaint", iap.DynoAndPaintOffer.transform, iap.BuyDynoAndPaint);
-        iap.DriveForFreeOffer = Panel("DriveForFreeOffer", shop, true);
+        iap.DriveForFreeOffer = Offer("DriveForFreeOffer", shop, "buyDriveForFree", iap.BuyDriveForFree);
         iap.DriveForFreeText = MakeText("Drive For Free Price", iap.DriveForFreeOffer.transform);
-        MakeButton("buyDriveForFree", iap.DriveForFreeOffer.transform, iap.BuyDriveForFree);
-        iap.EarningsBonusOffer = Panel("EarningsBonusOffer", shop, true);
+        iap.EarningsBonusOffer = Offer("EarningsBonusOffer", shop, "buyBonus", iap.BuyEarningsBonus);
         iap.EarningsBonusOfferText = MakeText("Earnings Bonus Price", iap.EarningsBonusOffer.transform);
-        MakeButton("buyBonus", iap.EarningsBonusOffer.transform, iap.BuyEarningsBonus);
-        Transform moneyOffer = Make("Money Offer", shop).transform;
+        Transform moneyOffer = Offer("MoneyOffer", shop, "buyMoney", iap.BuyMoney).transform;
         iap.MoneyToBuyOfferText = MakeText("Money Price", moneyOffer);
         iap.MoneyToBuyOfferAmountText = MakeText("Money Amount", moneyOffer);
-        MakeButton("buyMoney", moneyOffer, iap.BuyMoney);
-        iap.MoneyAndBonusOffer = Panel("MoneyAndBonusOffer", shop, true);
+        iap.MoneyAndBonusOffer = Offer("MoneyAndBonusOffer", shop, "buyMoneyAndBonus", iap.BuyMoneyAndBonus);
         iap.MoneyAndBonusOfferText = MakeText("Money And Bonus Price", iap.MoneyAndBonusOffer.transform);
         iap.MoneyAndBonusOfferAmountText = MakeText("Money And Bonus Amount", iap.MoneyAndBonusOffer.transform);
-        MakeButton("buyMoneyAndBonus", iap.MoneyAndBonusOffer.transform, iap.BuyMoneyAndBonus);
-        iap.UltimateBundleOffer = Panel("UltimateBundleOffer", shop, true);
+        iap.UltimateBundleOffer = Offer("UltimateBundleOffer", shop, "buyEverything", iap.BuyEverything);
         iap.UltimateBundleOfferText = MakeText("Ultimate Bundle Price", iap.UltimateBundleOffer.transform);
-        MakeButton("buyEverything", iap.UltimateBundleOffer.transform, iap.BuyEverything);
         MakeButton("buyOffer", ui.BuyOffer.transform, delegate { iap.ShowBuyOffer(); ui.SlideBuyOffer(false); });
 
         MakeButton("drive", canvas, game.Drive);
@@ -311,6 +303,16 @@ public class GameScene
     {
         Panels[name] = Make(name, parent, active);
         return Panels[name];
+    }
+
+    /// <summary>
+    /// A shop offer: its panel and its buy button.
+    /// </summary>
+    GameObject Offer(string name, Transform shop, string button, UnityAction buy)
+    {
+        GameObject offer = Panel(name, shop, true);
+        MakeButton(button, offer.transform, buy);
+        return offer;
     }
 
     Button MakeButton(string name, Transform parent, UnityAction onClick)

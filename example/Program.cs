@@ -144,9 +144,10 @@ public static class Program
     public static void Pinch(Scene scene, float distance)
     {
         Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
+        float start = 100 + Math.Max(0, -distance / 2);
         for (int i = 1; i <= 10; i++)
         {
-            Vector2 offset = new Vector2(100 + distance * i / 20, 0);
+            Vector2 offset = new Vector2(start + distance * i / 20, 0);
             Vector2 delta = new Vector2(distance / 20, 0);
             Input.SetTouches(
                 new Touch { fingerId = 0, position = centre + offset, deltaPosition = delta, phase = TouchPhase.Moved },

@@ -58,7 +58,7 @@ namespace UnityEngine
         public void Step()
         {
             Time.frameCount++;
-            Time.timeAsDouble += frameTime;
+            Time.timeAsDouble += Math.Round(frameTime, 6);
             foreach (MonoBehaviour behaviour in Behaviours)
             {
                 if (behaviour.awoken && !behaviour.started && behaviour.gameObject.activeInHierarchy)
