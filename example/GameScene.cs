@@ -28,7 +28,6 @@ public class GameScene
         GameController game = controllers.AddComponent<GameController>();
         game.minDriveOfferWait = 60;
         game.maxDriveOfferWait = 120;
-        game.raceCameraPosition = new Vector3(600, 300, 300);
         SaveController save = controllers.AddComponent<SaveController>();
         save.defaultPaint = 1;
         controllers.AddComponent<StateController>();
