@@ -185,6 +185,9 @@ public class GameScene
         ui.paintCostTexts = ui.paintCosts.Select((cost, i) => MakeText("Paint Job " + (i + 1) + " Cost", canvas)).ToArray();
         game.newRecordText = Panel("NewRecord", canvas, false);
         game.everyDayBonus = Panel("EveryDayBonus", canvas, false);
+        EveryDayBonusController everyDayBonus = game.everyDayBonus.AddComponent<EveryDayBonusController>();
+        everyDayBonus.rewardText = MakeText("Every Day Bonus", game.everyDayBonus.transform);
+        MakeButton("collect", game.everyDayBonus.transform, everyDayBonus.Collect);
         game.resetBonus = Panel("ResetBonus", canvas, false);
 
         AnimationController animations = canvas.gameObject.AddComponent<AnimationController>();
@@ -246,22 +249,27 @@ public class GameScene
         iap.UltimateBundleOffer = Offer("UltimateBundleOffer", shop, "buyEverything", iap.BuyEverything);
         iap.UltimateBundleOfferText = MakeText("Ultimate Bundle Price", iap.UltimateBundleOffer.transform);
         MakeButton("buyOffer", ui.BuyOffer.transform, delegate { iap.ShowBuyOffer(); ui.SlideBuyOffer(false); });
+        MakeButton("buyDriveOffer", ui.DriveOfferPanel.transform, iap.BuyDriveForFree);
+        MakeButton("closeDriveOffer", ui.DriveOfferPanel.transform, delegate { ui.DriveOfferPanel.SetActive(false); game.StartNewDriveWait(); });
+        MakeButton("closeRateOffer", ui.RateOffer.transform, delegate { ui.RateOffer.SetActive(false); });
 
-        MakeButton("drive", canvas, game.Drive);
-        MakeButton("reset", canvas, game.ConfirmReset);
+        // The main screen's buttons sit on the top panel, which slides away during a drive.
+        Transform topPanel = animations.topPanel.transform;
+        MakeButton("drive", topPanel, game.Drive);
+        MakeButton("reset", topPanel, game.ConfirmReset);
         MakeButton("achievements", canvas, services.ShowAchievements);
         MakeButton("leaderboards", canvas, services.ShowLeaderboards);
-        MakeButton("garage", canvas, cameraMove.SetGarageCameraPosition);
-        MakeButton("office", canvas, cameraMove.SetOfficeCameraPosition);
-        MakeButton("aero", canvas, cameraMove.SetAeroCameraPosition);
-        MakeButton("paint", canvas, cameraMove.SetPaintCameraPosition);
-        MakeButton("dyno", canvas, cameraMove.SetDynoCameraPosition);
-        MakeButton("shop", canvas, cameraMove.SetShopCameraPosition);
-        MakeButton("up", canvas, cameraMove.GoUp);
-        MakeButton("toPaint", canvas, delegate { game.gameState = GameState.DriveToPaint; });
-        MakeButton("fromPaint", canvas, delegate { game.gameState = GameState.DriveFromPaint; });
-        MakeButton("toDyno", canvas, delegate { game.gameState = GameState.DriveToDyno; });
-        MakeButton("fromDyno", canvas, delegate { game.gameState = GameState.DriveFromDyno; });
+        MakeButton("garage", topPanel, cameraMove.SetGarageCameraPosition);
+        MakeButton("office", topPanel, cameraMove.SetOfficeCameraPosition);
+        MakeButton("aero", topPanel, cameraMove.SetAeroCameraPosition);
+        MakeButton("paint", topPanel, cameraMove.SetPaintCameraPosition);
+        MakeButton("dyno", topPanel, cameraMove.SetDynoCameraPosition);
+        MakeButton("shop", topPanel, cameraMove.SetShopCameraPosition);
+        MakeButton("up", topPanel, cameraMove.GoUp);
+        MakeButton("toPaint", topPanel, delegate { game.gameState = GameState.DriveToPaint; });
+        MakeButton("fromPaint", topPanel, delegate { game.gameState = GameState.DriveFromPaint; });
+        MakeButton("toDyno", topPanel, delegate { game.gameState = GameState.DriveToDyno; });
+        MakeButton("fromDyno", topPanel, delegate { game.gameState = GameState.DriveFromDyno; });
 
         ShadowsToggle = Make("Shadows", canvas).AddComponent<Toggle>();
         ShadowsToggle.onValueChanged.AddListener(graphics.ShowShadows);

@@ -150,26 +150,31 @@ public static class Program
             Vector2 offset = new Vector2(start + distance * i / 20, 0);
             Vector2 delta = new Vector2(distance / 20, 0);
             Input.SetTouches(
-                new Touch { fingerId = 0, position = centre + offset, deltaPosition = delta, phase = TouchPhase.Moved },
-                new Touch { fingerId = 1, position = centre - offset, deltaPosition = new Vector2(-delta.x, 0), phase = TouchPhase.Moved });
+                new Touch { position = centre + offset, deltaPosition = delta, phase = TouchPhase.Moved },
+                new Touch { position = centre - offset, deltaPosition = new Vector2(-delta.x, 0), phase = TouchPhase.Moved });
             scene.Step();
         }
     }
 
     /// <summary>
     /// Presses a button of the scene, as a player can only when it is shown and interactable, and
-    /// runs a frame.
+    /// runs a frame. A button under an animator whose Hide is set is slid off the screen.
     /// </summary>
     public static void Click(GameScene scene, string name)
     {
         Button button = scene.Buttons[name];
-        if (!button.gameObject.activeInHierarchy || !button.interactable)
+        if (!button.gameObject.activeInHierarchy || !button.interactable || SlidOff(button.transform))
         {
             Console.WriteLine("(the " + name + " button is not shown)");
             return;
         }
         button.onClick.Invoke();
         scene.Scene.Step();
+    }
+
+    static bool SlidOff(Transform transform)
+    {
+        return transform != null && (transform.GetComponent<Animator>()?.GetBool("Hide") == true || SlidOff(transform.parent));
     }
 
     /// <summary>
@@ -185,7 +190,7 @@ public static class Program
             Type owner = value?.GetType() ?? type;
             BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | (value == null ? BindingFlags.Static : BindingFlags.Instance);
             MemberInfo info = owner.GetMember(member, flags).FirstOrDefault() ?? throw new ArgumentException("no member " + member);
-            value = info is FieldInfo field ? field.GetValue(value) : ((PropertyInfo)info).GetValue(value);
+            value = info is FieldInfo field ? field.GetValue(value) : info is PropertyInfo property ? property.GetValue(value) : throw new ArgumentException("not a value");
         }
         return value;
     }

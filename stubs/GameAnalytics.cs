@@ -1,6 +1,4 @@
-// Plain stand-in for the GameAnalytics SDK: no analytics service is reached; each event is recorded
-// here and printed.
-using System.Collections.Generic;
+// Plain stand-in for the GameAnalytics SDK: no analytics service is reached; each event is printed.
 using UnityEngine;
 
 namespace GameAnalyticsSDK
@@ -13,8 +11,6 @@ namespace GameAnalyticsSDK
 
     public static class GameAnalytics
     {
-        public static readonly List<string> events = new List<string>();
-
         public static void NewResourceEvent(GAResourceFlowType flowType, string currency, float amount, string itemType, string itemId)
         {
             Record(string.Format("resource {0} {1} {2} {3}:{4}", flowType, currency, amount, itemType, itemId));
@@ -27,7 +23,6 @@ namespace GameAnalyticsSDK
 
         static void Record(string gameEvent)
         {
-            events.Add(gameEvent);
             Debug.Log("GameAnalytics: " + gameEvent);
         }
     }

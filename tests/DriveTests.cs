@@ -20,6 +20,10 @@ public class DriveTests : GameTest
         double score = GameController.Instance.currentDriveScore;
         TapCar();
         Assert.True(GameController.Instance.currentDriveScore - score >= MoneyController.Instance.rpps / 4);
+        MoneyController.Instance.money = 1e6;
+        Click("drive");
+        Assert.Equal(GameState.Race, GameController.Instance.gameState);
+        Assert.Equal(1e6, MoneyController.Instance.money);
         RunUntil(() => GameController.Instance.gameState == GameState.DriveFromRace);
         float time = GameController.Instance.trackRecord;
         Assert.InRange(time, 5, 60);
@@ -31,7 +35,6 @@ public class DriveTests : GameTest
         Assert.Equal(40000, StatsController.Instance.Stats.moneySpentOnDriving);
         Assert.Equal(0, GameController.Instance.driveElapsed);
 
-        MoneyController.Instance.money = 1e6;
         DriveToTheEnd();
         Assert.Equal(2, GameController.Instance.noOfSuccessfulDrives);
     }
@@ -84,6 +87,11 @@ public class DriveTests : GameTest
         StateController.Instance.Office.Level = 1;
         Wait(GameController.Instance.maxDriveOfferWait + 1);
         Assert.True(Shown("DriveOffer"));
+
+        Click("closeDriveOffer");
+        Assert.False(Shown("DriveOffer"));
+        Wait(GameController.Instance.maxDriveOfferWait + 1);
+        Assert.True(Shown("DriveOffer"));
     }
 
     [Fact]
@@ -95,5 +103,7 @@ public class DriveTests : GameTest
         StatsController.Instance.Stats.totalRPEarned = 1e7;
         Wait(1);
         Assert.True(Shown("RateOffer"));
+        Click("closeRateOffer");
+        Assert.False(Shown("RateOffer"));
     }
 }

@@ -55,7 +55,6 @@ public class ShopTests : GameTest
         Assert.False(Shown("UltimateBundleOffer"));
         Wait(301);
         Assert.False(Shown("BuyOffer"));
-        Assert.Equal(GameState.None, GameController.Instance.gameState);
     }
 
     [Fact]

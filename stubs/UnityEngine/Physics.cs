@@ -136,14 +136,11 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -151,7 +148,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 
@@ -197,11 +193,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public int timesPlayed;
-
         public void Play()
         {
-            timesPlayed++;
         }
     }
 

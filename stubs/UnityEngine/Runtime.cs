@@ -18,11 +18,6 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
         public static double timeAsDouble { get; internal set; }
 
-        public static float time
-        {
-            get { return (float)timeAsDouble; }
-        }
-
         internal static void Reset(float frameTime)
         {
             deltaTime = frameTime;
