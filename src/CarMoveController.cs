@@ -215,12 +215,12 @@ public class CarMoveController : MonoBehaviour
 
     /// <summary>
     /// A negative s means use the current speed. Rotation in degrees is distance over circumference
-    /// times 180. For example, speed 100, dt 0.02 and circumference about 31.4 give about 11.5
+    /// times 360. For example, speed 100, dt 0.02 and circumference about 31.4 give about 22.9
     /// degrees.
     /// </summary>
     public void SpinWheels(float s = -1)
     {
-        Vector3 rot = new Vector3(((s < 0) ? speed : s) * Time.deltaTime / wheelCircumference * 180, 0.0f, 0.0f);
+        Vector3 rot = new Vector3(((s < 0) ? speed : s) * Time.deltaTime / wheelCircumference * 360, 0.0f, 0.0f);
         FRWheel.transform.Rotate(rot);
         RLWheel.transform.Rotate(rot);
         RRWheel.transform.Rotate(rot);

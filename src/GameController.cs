@@ -250,10 +250,15 @@ public class GameController : MonoBehaviour
         float waitTime = 2;
         float currTime = 0;
         bool success = false;
+        // The tutorial pays a small prize worth about one minute of passive income plus 300 taps.
+        // This prize is not the scaled one.
+        double prize = TutorialController.Instance.showTutorial && TutorialController.Instance.currentStep == TutorialSteps.DriveEnded ? TutorialDrivePrize : DrivePrize;
         if (currentDriveScore > DriveGoal)
         {
             success = true;
             AnimationController.Instance.SetScoreTextAnimationValues(false, true);
+            // A winning score is capped at the goal before the countdown animation.
+            currentDriveScore = DriveGoal;
             // Wins during the tutorial's drive-ended step do not raise noOfSuccessfulDrives, so
             // later goals and costs stay the same.
             if (!TutorialController.Instance.showTutorial || TutorialController.Instance.currentStep != TutorialSteps.DriveEnded)
@@ -264,8 +269,6 @@ public class GameController : MonoBehaviour
             {
                 TutorialController.Instance.driveSucceeded = success;
             }
-            // A winning score is capped at the goal before the countdown animation.
-            currentDriveScore = DriveGoal;
         }
         else
         {
@@ -276,9 +279,6 @@ public class GameController : MonoBehaviour
             TutorialController.Instance.stepDone = true;
         }
         double startScore = currentDriveScore;
-        // The tutorial pays a small prize worth about one minute of passive income plus 300 taps.
-        // This prize is not the scaled one.
-        double prize = TutorialController.Instance.showTutorial && TutorialController.Instance.currentStep == TutorialSteps.DriveEnded ? TutorialDrivePrize : DrivePrize;
         while (waitTime > currTime)
         {
             currentDriveScore -= Time.deltaTime / waitTime * startScore;

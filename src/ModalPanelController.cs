@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -79,7 +80,7 @@ public class ModalPanelController : MonoBehaviour {
             realMoneyButton.onClick.RemoveAllListeners();
             realMoneyButton.onClick.AddListener(realMoneyEvent);
             realMoneyButton.onClick.AddListener(ClosePanel);
-            RealMoneyText.text = "$" + string.Format("{0:0.00}", realMoneyValue);
+            RealMoneyText.text = "$" + string.Format(CultureInfo.InvariantCulture, "{0:0.00}", realMoneyValue);
         }
         // ToUpper uses the current culture, which can change letters in some languages.
         this.title.text = title.ToUpper();
@@ -91,6 +92,7 @@ public class ModalPanelController : MonoBehaviour {
         modalPanelObject.SetActive(true);
         yesButton.gameObject.SetActive(yesEvent != null);
         YesButtonThreshold = yesThreshold;
+        yesButton.interactable = yesThreshold <= 0 || MoneyController.Instance.money >= yesThreshold;
         // Only the background object is toggled, not noButton itself, so the no button stays
         // clickable through the back button even when no noEvent was given.
         noButtonBackground.gameObject.SetActive(noEvent != null);

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -31,7 +30,7 @@ public class DriveTests : GameTest
         RunUntil(() => GameController.Instance.gameState == GameState.None && !Shown("DrivePanel"));
 
         Assert.Equal(1, GameController.Instance.noOfSuccessfulDrives);
-        Assert.Equal(2300000 * Math.Pow(1.87f, 1), StatsController.Instance.Stats.RPEarnedFromDriving);
+        Assert.Equal(2300000, StatsController.Instance.Stats.RPEarnedFromDriving);
         Assert.Equal(40000, StatsController.Instance.Stats.moneySpentOnDriving);
         Assert.Equal(0, GameController.Instance.driveElapsed);
 

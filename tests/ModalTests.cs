@@ -54,7 +54,6 @@ public class ModalTests : GameTest
     {
         int yes = 0;
         ModalPanelController.Instance.Choice("buy", "question", () => yes++, () => { }, null, 0, 1000, yesThreshold: 1000);
-        game.Buttons["yes"].interactable = false;
         MoneyController.Instance.money = 999;
         Wait(1);
         Click("yes");
