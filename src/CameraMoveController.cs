@@ -155,7 +155,7 @@ public class CameraMoveController : MonoBehaviour
     void OnPinch(float delta)
     {
 		if(IsCameraUp)
-        	deltaZoom = (float)(delta * 2f);
+        	deltaZoom = delta * 2f;
     }
 
     void OnDrag(GameObject g, Vector3 delta)

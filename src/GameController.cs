@@ -92,8 +92,7 @@ public class GameController : MonoBehaviour
             {
                 // The base cost is 40000 and grows by 1.87 per successful drive. For example, 1
                 // win gives about 74800.
-                var initialValue = 10000 * 4 * System.Math.Pow(1.87f, noOfSuccessfulDrives);
-                return initialValue;
+                return 10000 * 4 * System.Math.Pow(1.87f, noOfSuccessfulDrives);
             }
         }
     }
@@ -510,8 +509,7 @@ public class GameController : MonoBehaviour
         {
             if (!TutorialController.Instance.showTutorial || TutorialController.Instance.currentStep != TutorialSteps.OfferedDrive)
             {
-                double costforAnalyticsCast = DriveCost;
-                float analCost = costforAnalyticsCast > Single.MaxValue ? float.MaxValue : (float)costforAnalyticsCast;
+                float analCost = DriveCost > Single.MaxValue ? float.MaxValue : (float)DriveCost;
 
 
                 PluginsController.Instance.RegisterCurrencyEvent(GAResourceFlowType.Sink, "Money", analCost, "ingame", "drive");

@@ -72,9 +72,8 @@ public class IAPController : MonoBehaviour {
             if (!value) return;
 
             var office = StateController.Instance.Office;
-            var officeLevel = office.Level;
             // The office is raised to at least level 55 and never lowered.
-            if (officeLevel < 55) {
+            if (office.Level < 55) {
                 office.Level = 55;
             }
 
@@ -374,8 +373,7 @@ public class IAPController : MonoBehaviour {
             BuildingModelController.Instance.ChangeModel(StateController.Instance.Dyno, 1, true);
         }
 
-        var officeLevel = StateController.Instance.Office.Level;
-        if (officeLevel == 55) {
+        if (StateController.Instance.Office.Level == 55) {
             BuildingModelController.Instance.ChangeModel(StateController.Instance.Office, 55, true);
         }
 
@@ -420,10 +418,9 @@ public class IAPController : MonoBehaviour {
         MoneyController.Instance.money += moneyToBuy;
         BoughtMoneyEver = true;
         
-        double doubleValue = moneyToBuy;
         // Analytics takes a float; the double is clamped so very large amounts report
         // float.MaxValue instead of infinity.
-        float floatValue = doubleValue > float.MaxValue ? float.MaxValue : (float)doubleValue;
+        float floatValue = moneyToBuy > float.MaxValue ? float.MaxValue : (float)moneyToBuy;
         
         PluginsController.Instance.RegisterCurrencyEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Money", floatValue, "purchase", "boughtMoney");
     }
@@ -464,9 +461,8 @@ public class IAPController : MonoBehaviour {
     /// </summary>
     private void SetGarageLevel50() {
         var garage = StateController.Instance.Garage;
-        var garageLevel = garage.Level;
 
-        if (garageLevel < 50) {
+        if (garage.Level < 50) {
             garage.Level = 50;
         }
 
