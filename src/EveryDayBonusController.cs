@@ -11,7 +11,7 @@ public class EveryDayBonusController : MonoBehaviour
 
     void OnEnable()
     {
-        rewardText.text = LanguageController.Instance.INGAME_ITS_ANOHTER_DAY + " " + GameController.Instance.everyDayBonusReward.ToGoodString();
+        rewardText.text = LanguageController.Instance.INGAME_ITS_ANOTHER_DAY + " " + GameController.Instance.everyDayBonusReward.ToGoodString();
     }
 
     public void Collect()

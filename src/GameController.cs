@@ -426,7 +426,7 @@ public class GameController : MonoBehaviour
     {
         yield return new WaitForSeconds(0.2f);
         UnityEngine.Events.UnityAction action = delegate { ResetGame(); };
-        ModalPanelController.Instance.Choice(LanguageController.Instance.INGAME_ARE_YOU_SURE, LanguageController.Instance.INGAME_ARE_YOU_SURE_TO_RESET, null, delegate { }, action, 0, 0, LanguageController.Instance.INGAME_GIVE_ME_BONS, -1, null, 0.99f);
+        ModalPanelController.Instance.Choice(LanguageController.Instance.INGAME_ARE_YOU_SURE, LanguageController.Instance.INGAME_ARE_YOU_SURE_TO_RESET, null, delegate { }, action, 0, 0, LanguageController.Instance.INGAME_GIVE_ME_BONUS, -1, null, 0.99f);
     }
 
     private void Awake()

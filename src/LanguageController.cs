@@ -105,7 +105,7 @@ public class LanguageController : MonoBehaviour {
     [HideInInspector]
     public string INGAME_AD_REWARD;
     [HideInInspector]
-    public string INGAME_ITS_ANOHTER_DAY;
+    public string INGAME_ITS_ANOTHER_DAY;
     [HideInInspector]
     public string INGAME_BUY_OFFER_1;
     [HideInInspector]
@@ -131,7 +131,7 @@ public class LanguageController : MonoBehaviour {
     [HideInInspector]
     public string INGAME_ARE_YOU_SURE_TO_RESET;
     [HideInInspector]
-    public string INGAME_GIVE_ME_BONS;
+    public string INGAME_GIVE_ME_BONUS;
     [HideInInspector]
     public string INGAME_RESEARCH_POINTS;
     [HideInInspector]
@@ -337,9 +337,7 @@ public class LanguageController : MonoBehaviour {
         INGAME_YOU_EARNED_WHILE_GONE = thisLanguageManager.GetTextValue("Ingame.YouEarnedWhileGone");
         INGAME_HERES_YOUR_REWARD = thisLanguageManager.GetTextValue("Ingame.HeresYourReward");
         INGAME_AD_REWARD = thisLanguageManager.GetTextValue("Ingame.AdReward");
-        // Field name and key are spelled differently; the key "Ingame.ItsAnotherDay" is the one
-        // the resource file must contain.
-        INGAME_ITS_ANOHTER_DAY = thisLanguageManager.GetTextValue("Ingame.ItsAnotherDay");
+        INGAME_ITS_ANOTHER_DAY = thisLanguageManager.GetTextValue("Ingame.ItsAnotherDay");
         INGAME_BUY_OFFER_1 = thisLanguageManager.GetTextValue("Ingame.BuyOffer1");
         INGAME_BUY_OFFER_2 = thisLanguageManager.GetTextValue("Ingame.BuyOffer2");
         INGAME_BUY_OFFER_3 = thisLanguageManager.GetTextValue("Ingame.BuyOffer3");
@@ -352,9 +350,7 @@ public class LanguageController : MonoBehaviour {
         INGAME_RESET_BONUS = thisLanguageManager.GetTextValue("Ingame.ResetBonus");
         INGAME_ARE_YOU_SURE = thisLanguageManager.GetTextValue("Ingame.AreYouSure");
         INGAME_ARE_YOU_SURE_TO_RESET = thisLanguageManager.GetTextValue("Ingame.AreYouSureToReset");
-        // Key reads "GiveMeBonus" while the field name differs; keep the key matching the resource
-        // file.
-        INGAME_GIVE_ME_BONS = thisLanguageManager.GetTextValue("Ingame.GiveMeBonus");
+        INGAME_GIVE_ME_BONUS = thisLanguageManager.GetTextValue("Ingame.GiveMeBonus");
         INGAME_RESEARCH_POINTS = thisLanguageManager.GetTextValue("Ingame.ResearchPoints");
         INGAME_MONEY = thisLanguageManager.GetTextValue("Ingame.Money");
         INGAME_DRIVE = thisLanguageManager.GetTextValue("Ingame.Drive");

@@ -24,7 +24,7 @@ public class ModalTests : GameTest
         Click("reset");
         Wait(0.3f);
         Assert.Equal(LanguageController.Instance.INGAME_ARE_YOU_SURE.ToUpper(), ModalPanelController.Instance.title.text);
-        Assert.Equal(LanguageController.Instance.INGAME_GIVE_ME_BONS, ModalPanelController.Instance.OKButtonText.text);
+        Assert.Equal(LanguageController.Instance.INGAME_GIVE_ME_BONUS, ModalPanelController.Instance.OKButtonText.text);
         Click("ok");
 
         Assert.Equal(0, GameController.Instance.noOfSuccessfulDrives);

@@ -62,7 +62,7 @@ public class SaveTests : GameTest
         Assert.Equal(4, GameController.Instance.noOfDaysInARow);
         Assert.True(Shown("EveryDayBonus"));
         Assert.Equal(1000000, GameController.Instance.everyDayBonusReward);
-        Assert.Equal(LanguageController.Instance.INGAME_ITS_ANOHTER_DAY + " 1 M", game.Panels["EveryDayBonus"].GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.Equal(LanguageController.Instance.INGAME_ITS_ANOTHER_DAY + " 1 M", game.Panels["EveryDayBonus"].GetComponentInChildren<UnityEngine.UI.Text>().text);
         double before = MoneyController.Instance.researchPoints;
         Click("collect");
         Assert.Equal(1000000, MoneyController.Instance.researchPoints - before, 1.0);
