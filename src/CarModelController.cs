@@ -312,8 +312,8 @@ public class CarModelController : MonoBehaviour
     {
         // Defaults point both at the same object so types without a case move one tire by
         // Vector3.one, and the second move is skipped.
-        GameObject temp = FrontLeftTiresModelR;
-        GameObject temp2 = FrontLeftTiresModelR;
+        GameObject model = FrontLeftTiresModelR;
+        GameObject model2 = FrontLeftTiresModelR;
 
         Vector3 move = Vector3.one;
         Vector3 move2 = Vector3.one;
@@ -324,8 +324,8 @@ public class CarModelController : MonoBehaviour
         {
             case Parts.FrontTires:
 
-                temp = FrontLeftTiresModelR;
-                temp2 = FrontRightTiresModelR;
+                model = FrontLeftTiresModelR;
+                model2 = FrontRightTiresModelR;
 
                 move = new Vector3(m, 0, 0);
                 move2 = new Vector3(-m, 0, 0);
@@ -333,8 +333,8 @@ public class CarModelController : MonoBehaviour
                 break;
 			case Parts.FrontSuspension:
 
-                temp = FrontLeftSuspensionModelR;
-                temp2 = FrontRightSuspensionModelR;
+                model = FrontLeftSuspensionModelR;
+                model2 = FrontRightSuspensionModelR;
 
                 move = new Vector3(0, -m, 0);
                 move2 = new Vector3(0, -m, 0);
@@ -342,8 +342,8 @@ public class CarModelController : MonoBehaviour
                 break;
             case Parts.RearSuspension:
 
-                temp = RearLeftSuspensionModelR;
-                temp2 = RearRightSuspensionModelR;
+                model = RearLeftSuspensionModelR;
+                model2 = RearRightSuspensionModelR;
 
                 // Rear pieces rise 1.5 times as far as the front ones: 75 units instead of 50,
                 // with m at -50.
@@ -353,8 +353,8 @@ public class CarModelController : MonoBehaviour
                 break;
             case Parts.RearTires:
 
-                temp = RearLeftTiresModelR;
-                temp2 = RearRightTiresModelR;
+                model = RearLeftTiresModelR;
+                model2 = RearRightTiresModelR;
 
                 move = new Vector3(m, 0, 0);
                 move2 = new Vector3(-m, 0, 0);
@@ -362,8 +362,8 @@ public class CarModelController : MonoBehaviour
                 break;
             case Parts.FrontWing:
 
-                temp = FrontWingModelR;
-                temp2 = FrontWingModelR;
+                model = FrontWingModelR;
+                model2 = FrontWingModelR;
 
                 // Wings are a single object, so move2 stays unused and only one move runs.
                 move = new Vector3(0, 0, -m);
@@ -371,18 +371,18 @@ public class CarModelController : MonoBehaviour
                 break;
             case Parts.RearWing:
 
-                temp = RearWingModelR;
-                temp2 = RearWingModelR;
+                model = RearWingModelR;
+                model2 = RearWingModelR;
 
                 move = new Vector3(0, -1.5f * m, 0);
 
                 break;
         }
 
-        temp.transform.DOMove(temp.transform.position + (away ? move : -move), partMoveTime);
-        if (temp2 != temp)
+        model.transform.DOMove(model.transform.position + (away ? move : -move), partMoveTime);
+        if (model2 != model)
         {
-            temp2.transform.DOMove(temp2.transform.position + (away ? move2 : -move2), partMoveTime);
+            model2.transform.DOMove(model2.transform.position + (away ? move2 : -move2), partMoveTime);
         }
     }
 

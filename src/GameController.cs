@@ -509,10 +509,10 @@ public class GameController : MonoBehaviour
         {
             if (!TutorialController.Instance.showTutorial || TutorialController.Instance.currentStep != TutorialSteps.OfferedDrive)
             {
-                float analCost = DriveCost > Single.MaxValue ? float.MaxValue : (float)DriveCost;
+                float analyticsCost = DriveCost > Single.MaxValue ? float.MaxValue : (float)DriveCost;
 
 
-                PluginsController.Instance.RegisterCurrencyEvent(GAResourceFlowType.Sink, "Money", analCost, "ingame", "drive");
+                PluginsController.Instance.RegisterCurrencyEvent(GAResourceFlowType.Sink, "Money", analyticsCost, "ingame", "drive");
                 MoneyController.Instance.money -= DriveCost;
                 StatsController.Instance.Stats.moneySpentOnDriving += DriveCost;
             }
@@ -537,9 +537,9 @@ public class GameController : MonoBehaviour
         // Rollers turn like wheels with a circumference of 4. For example, s 100 and dt 0.02 give
         // 90 degrees.
         Vector3 rot = new Vector3(s * Time.deltaTime / d * 180, 0.0f, 0.0f);
-        foreach (GameObject bob in rollers)
+        foreach (GameObject roller in rollers)
         {
-            bob.transform.Rotate(rot);
+            roller.transform.Rotate(rot);
         }
     }
 

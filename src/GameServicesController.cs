@@ -169,11 +169,11 @@ public class GameServicesController : MonoBehaviour {
     private void LoadAchievements() {
         Debug.Log($"authenticated: {authenticated}");
         if (authenticated) {
-            Social.LoadAchievements(LoadSuccesfull);
+            Social.LoadAchievements(LoadSuccessful);
         }
     }
 
-    private void LoadSuccesfull(IAchievement[] achievements) {
+    private void LoadSuccessful(IAchievement[] achievements) {
         reportedAchievements.Clear();
 
         if (achievements != null && achievements.Length > 0) {

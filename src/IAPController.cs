@@ -238,7 +238,7 @@ public class IAPController : MonoBehaviour {
         }
     }
 
-    private IEnumerator WaitASecond() {
+    private IEnumerator WaitTwoSeconds() {
         yield return new WaitForSeconds(2);
         buying = false;
     }
@@ -328,7 +328,7 @@ public class IAPController : MonoBehaviour {
 
         AdController.Instance.HideBannerAd();
         UpdateUI();
-        StartCoroutine(WaitASecond());
+        StartCoroutine(WaitTwoSeconds());
     }
 
     /// <summary>

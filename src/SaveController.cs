@@ -943,7 +943,7 @@ public class SaveController : MonoBehaviour
         // Recalculated only after every part exists with its saved level. Running it earlier would
         // sum levels from incomplete parts.
         Part.RecalculateTotalSpeedBonus();
-        StateController.Instance.CreateAllBuildigns();
+        StateController.Instance.CreateAllBuildings();
         MoneyController.Instance.RecalculateEverything();
         SteamClickHandle.Instance.foundSteam = newGame ? false : sc.FoundSteam;
         // A loaded game keeps the saved Stats object. The start counter below increments that same

@@ -81,7 +81,7 @@ public class StateController : MonoBehaviour
             Aerodynamics, Engine, Turbo });
     }
 
-    public void CreateAllBuildigns()
+    public void CreateAllBuildings()
     {
         AllBuildings.Clear();
         AllBuildings.AddRange(new Building[] { Garage, Office, WindTunnel, PaintGarage, Dyno });
